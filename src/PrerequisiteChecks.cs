@@ -646,6 +646,7 @@ namespace Installer.UIL
                 tvPrerequiste.ExpandAll();
                 await UpdatePrerequisitesDetails();
                 UpdateAllNodesStatus();
+                businessObj.mainForm.UpdateBottomPanel();
 
                 tvPrerequiste.Refresh();
             }
@@ -808,6 +809,7 @@ namespace Installer.UIL
             this.tvPrerequiste.Size = new System.Drawing.Size(621, 256);
             this.tvPrerequiste.TabIndex = 4;
             this.tvPrerequiste.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.tvRerequisites_NodeMouseClick);
+            this.tvPrerequiste.AfterExpand += new System.Windows.Forms.TreeViewEventHandler(this.tvRerequisites_AfterExpand);
             // 
             // pbCheckresult
             // 
