@@ -5,11 +5,9 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using Installer.BLL;
 using Installer.Resources;
 using Installer.UIL;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
-using Microsoft.Win32;
 using Xunit;
 
 namespace Installer.Tests
