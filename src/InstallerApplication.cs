@@ -17,7 +17,11 @@ namespace Installer.UIL
             businessObject.mainForm = new MainForm(businessObject);
 
             // Detect starts once the window has its handle, so the callbacks can Invoke onto it.
-            businessObject.mainForm.Load += (sender, e) => Engine.Detect();
+            businessObject.mainForm.Load += (sender, e) =>
+            {
+                businessObject.windowHandle = businessObject.mainForm.Handle;
+                Engine.Detect();
+            };
             Application.Run(businessObject.mainForm);
 
             Engine.Quit(businessObject.mainForm.ExitCode);

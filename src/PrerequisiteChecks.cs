@@ -277,7 +277,8 @@ namespace Installer.UIL
         {
             try
             {
-                await Task.Run(() => UpdatePrerequisitesPanel());
+                // The panel's controls belong to the UI thread, so the update is handed back to it.
+                await Task.Run(() => Invoke(new MethodInvoker(UpdatePrerequisitesPanel)));
             }
             catch { }
         }
@@ -650,7 +651,14 @@ namespace Installer.UIL
 
                 tvPrerequiste.Refresh();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                // A step that throws ends the check as failed, and Check Again is offered again.
+                businessObj.Engine.Log(LogLevel.Standard, string.Format("Exception: {0}", ex.Message));
+                txbCheckResults.Text = Installer.Resources.strings.rsPrerequisitesFailedOnError;
+                pbCheckresult.Image = Installer.Properties.Resources.check_fail;
+                btncheckagain.Enabled = true;
+            }
 
         }
         private void DoChecking()

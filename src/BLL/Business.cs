@@ -39,6 +39,11 @@ namespace Installer.BLL
 
         public MainForm mainForm;
 
+        /// <summary>
+        /// The window's handle, read on the window's thread, for Apply on Burn's.
+        /// </summary>
+        public IntPtr windowHandle;
+
         public Engine Engine { get; private set; }
         public Command Command { get; private set; }
 
@@ -168,7 +173,7 @@ namespace Installer.BLL
         {
             if (e.Status >= 0)
             {
-                Engine.Apply(mainForm.Handle);
+                Engine.Apply(windowHandle);
             }
         }
 

@@ -37,6 +37,8 @@ namespace Installer.Tests
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetDirectoryName(Installed), "registry"));
             Environment.SetEnvironmentVariable("INSTALLED_PRODUCTS", Installed);
             Environment.SetEnvironmentVariable("LICENSE_KEY_STORE", KeyStore);
+            // Controls refuse a thread other than their own, as under a debugger on Windows.
+            Control.CheckForIllegalCrossThreadCalls = true;
         }
 
         public static string Code(int number)
