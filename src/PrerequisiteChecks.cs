@@ -66,7 +66,7 @@ namespace Installer.UIL
             // Every read rebuilds the list from scratch and reruns every check, including disk
             // space, admin rights and the database client lookup. Two reads in a row can therefore
             // run the checks twice and give different lists.
-            get { return  get_prerequisites(); }
+            get { return  GetPrerequisites(); }
             set { _prerequisites = value; }
         }
         #endregion
@@ -119,11 +119,10 @@ namespace Installer.UIL
                 foreach (KeyValuePair<string, string> pair in AllPrerequisites)
                 {
                     tvPrerequiste.BeginUpdate();
-                    TreeNode treeNode = new TreeNode(pair.Key);
                     // A pair with an empty value adds no node, and neither does its category. An
                     // unrecognised component prerequisite leaves an empty value and is skipped
                     // here.
-                    if (treeNode != null && pair.Value != string.Empty)
+                    if (pair.Value != string.Empty)
                     {
                         // The category text is also used as the node key, so Find and the string
                         // indexer on Nodes locate the same parent. Each category gets one parent,
@@ -140,7 +139,7 @@ namespace Installer.UIL
                 }
             }
         }
-        private List<KeyValuePair<string, string>> get_prerequisites()
+        private List<KeyValuePair<string, string>> GetPrerequisites()
         {
 
             List<KeyValuePair<string, string>> prerequisiteList = new List<KeyValuePair<string, string>>();
@@ -148,33 +147,32 @@ namespace Installer.UIL
             string packageDependency = string.Empty;
             foreach (Package pkg in businessObj.Packages)
             {
-                Package curPkg = pkg;
                 // Only packages selected for install and not already present are listed;
                 // NetFx45Redist is always left out.
-                if (curPkg.Id != "NetFx45Redist" && curPkg.State != PackageState.Present && curPkg.Install == 1)
+                if (pkg.Id != "NetFx45Redist" && pkg.State != PackageState.Present && pkg.Install == 1)
                 {
                     // These conflict types mark the tree entry as an error. Only MutualExclusive
                     // also fails the summary, through CheckIncompatiblePackage.
-                    if (curPkg.Conflict == ConflictType.CurrentPerUserInstallation ||
-                        curPkg.Conflict == ConflictType.DiffersOnlyByRevision || curPkg.Conflict == ConflictType.MutualExclusive ||
-                        curPkg.Conflict == ConflictType.PreviousPerMachineInstallation || curPkg.Conflict == ConflictType.PreviousPerUserInstallation)
+                    if (pkg.Conflict == ConflictType.CurrentPerUserInstallation ||
+                        pkg.Conflict == ConflictType.DiffersOnlyByRevision || pkg.Conflict == ConflictType.MutualExclusive ||
+                        pkg.Conflict == ConflictType.PreviousPerMachineInstallation || pkg.Conflict == ConflictType.PreviousPerUserInstallation)
                     {
                         packageDependency =
-                            curPkg.ProductName + "_" + curPkg.Architecture + "_" + curPkg.Version + Installer.Resources.strings.rsPrerequisiteFailedWithError;
+                            pkg.ProductName + "_" + pkg.Architecture + "_" + pkg.Version + Installer.Resources.strings.rsPrerequisiteFailedWithError;
                     }
                     else
                     {
                         packageDependency =
-                            curPkg.ProductName + "_" + curPkg.Architecture + "_" + curPkg.Version + Installer.Resources.strings.rsPrerequisitePassed;
+                            pkg.ProductName + "_" + pkg.Architecture + "_" + pkg.Version + Installer.Resources.strings.rsPrerequisitePassed;
                     }
 
-                    if (curPkg.Detail != string.Empty)
+                    if (pkg.Detail != string.Empty)
                     {
                         // Puts the detail text just after the separator that follows the
                         // architecture, assuming the architecture text is three characters long.
                         // For example, "Tool_x64_2.1" has "x64" at index 5, so the insert lands at
                         // index 9, giving "Tool_x64_Detail_2.1".
-                        packageDependency = packageDependency.Insert(packageDependency.IndexOf(curPkg.Architecture)+4, curPkg.Detail + "_");
+                        packageDependency = packageDependency.Insert(packageDependency.IndexOf(pkg.Architecture)+4, pkg.Detail + "_");
                     }
                     prerequisiteList.Add(new KeyValuePair<string, string>(PackageDependency, packageDependency));
                 }
@@ -183,14 +181,13 @@ namespace Installer.UIL
             string componentDependency = string.Empty;
             foreach (Package pkg in businessObj.Packages)
             {
-                Package curPkg = pkg;
                 // Reset per package so a value from an earlier package is never added again.
                 componentDependency = string.Empty;
-                if (curPkg.State != PackageState.Present && curPkg.Install == 1 && curPkg.Id != "NetFx45Redist")
+                if (pkg.State != PackageState.Present && pkg.Install == 1 && pkg.Id != "NetFx45Redist")
                 {
-                    if (curPkg.Prerequisite != ComponentPrerequistes.None)
+                    if (pkg.Prerequisite != ComponentPrerequistes.None)
                     {
-                        switch (curPkg.Prerequisite)
+                        switch (pkg.Prerequisite)
                         {
                             case ComponentPrerequistes.MicrosoftDotNetFramework451:
                                 if (!businessObj.CheckDotNetFramework451Component())
@@ -201,7 +198,7 @@ namespace Installer.UIL
                                 break;
 
                             case ComponentPrerequistes.MicrosoftVisualCRedistributable2015:
-                                if (!businessObj.CheckVSRedist2015Component(curPkg.Architecture))
+                                if (!businessObj.CheckVSRedist2015Component(pkg.Architecture))
                                 {
                                     componentDependency = VCRedist2015 + Installer.Resources.strings.rsPrerequisiteFailedWithError;
                                 }
@@ -433,7 +430,7 @@ namespace Installer.UIL
             systemRemainSpaceInMByte = diskSpace.GetTotalFreeSpaceInMByte();
 
             diskSpace = new Installer.BLL.Disk(businessObj);
-            installedRequiredSpaceInMByte = Convert.ToInt64(diskSpace.CalculateRequiredSpaceforSelectedPackagesInMByte());
+            installedRequiredSpaceInMByte = diskSpace.CalculateRequiredSpaceforSelectedPackagesInMByte();
             businessObj.Engine.Log(LogLevel.Standard, string.Format("TotalFreeSpace=[{0}], totoalRequired=[{1}]",
                 systemRemainSpaceInMByte.ToString(), installedRequiredSpaceInMByte.ToString()));
            // Strictly greater: equal free and required space fails. For example, 500 MB free
@@ -461,8 +458,7 @@ namespace Installer.UIL
 
             foreach (TreeNode parentTreeNode in tvPrerequiste.Nodes)
             {
-                var i = tvPrerequiste.Nodes.IndexOf(parentTreeNode);
-                foreach (TreeNode node in tvPrerequiste.Nodes[i].Nodes)
+                foreach (TreeNode node in parentTreeNode.Nodes)
                 {
                     // The colour comes only from the result suffix inside the text, and the error
                     // suffix is tested first. The selected node ends up as the last failing child
