@@ -250,14 +250,8 @@ namespace Installer.UIL
 
         private bool ValidateLicenseEntry()
         {
-            object obj;
-            string license = string.Empty;
-            string sitemsg = string.Empty;
-
-            obj = txbLicense.Text.Trim();
-            if (obj != null) license = obj.ToString().Trim();
-            obj = txbSiteMsg.Text.Trim();
-            if (obj != null) sitemsg = obj.ToString().Trim();
+            string license = txbLicense.Text.Trim();
+            string sitemsg = txbSiteMsg.Text.Trim();
 
 
             // Only validate the keys if both License Number and Site Message fields are specified.
@@ -405,7 +399,7 @@ namespace Installer.UIL
                 //if the installer is in commercial mode and a trial license is entered
                 if (suiteFlavor.Contains(Business.SuiteFlavor.Commercial.ToString()) & trialkey)
                 {
-                    ShowValidationError(true, Resources.strings.reTrialKeyMismatch);
+                    ShowValidationError(true, Resources.strings.rsTrialKeyMismatch);
                     return false;
                 }
 
