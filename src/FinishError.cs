@@ -60,11 +60,8 @@ namespace Installer.UIL
 
         private string GetBundleLogName()
         {
-            string BundleLogPath;            
             // Burn expands the WixBundleLog variable to the path of this bundle's log file.
-            BundleLogPath = businessObject.Engine.FormatString("[WixBundleLog]");
-            
-            return BundleLogPath;
+            return businessObject.Engine.FormatString("[WixBundleLog]");
         }
 
         /// <summary>
